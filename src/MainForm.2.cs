@@ -12,6 +12,7 @@ using Microsoft.Win32;
 using DevExpress.XtraNavBar;
 using DevExpress.XtraNavBar.ViewInfo;
 using COMCONFIGLib;
+using mscoree;
 using V2iConsoleControls;
 
 
@@ -806,7 +807,7 @@ namespace V2iConsole
 				// of the tree.
 				ComputerGroupNode parentNode = node.Parent as ComputerGroupNode;
 				node.Nodes.Clear();
-				m_treeViewMain.Nodes.Remove( node );
+				node.Remove();
 				if( parentNode != null )
 					parentNode.RefreshView();
 				node.RefreshView();
@@ -867,8 +868,10 @@ namespace V2iConsole
 			try
 			{
 				XmlSerializer xmlDeserializer = new XmlSerializer( typeof( Preferences ) );
-				Preferences p = (Preferences) xmlDeserializer.Deserialize( new IsolatedStorageFileStream(CreatePreferencesFileName( "Preferences" ),
-                                                                        FileMode.Open,preferencesStore )) ;
+				Preferences p;
+				using (Stream preferencesStream = new IsolatedStorageFileStream(CreatePreferencesFileName( "Preferences" ),
+                                                                        FileMode.Open,preferencesStore ))
+					p = (Preferences) xmlDeserializer.Deserialize( preferencesStream );
 
 				// set up the options
 				m_panelTasks.Visible = m_splitterTasks.Visible = m_menuItemViewTaskPane.Checked = p.Options.ShowTaskPane;	// task view
@@ -904,7 +907,7 @@ namespace V2iConsole
 
 				// This is reached only when remote is allowed; otherwise the throw above leads to
 				// the default single-computer tree.
-				m_treeViewMain.Visible = m_splitterTree.Visible = ( (p.Options.ShowComputerTree) && m_bAllowRemote );
+				m_menuItemViewComputerTree.Checked = m_treeViewMain.Visible = m_splitterTree.Visible = ( (p.Options.ShowComputerTree) && m_bAllowRemote );
 				if (p.ComputerGroups.Length == 0)
 					throw new SystemException();	// use default root node
 
@@ -1015,7 +1018,8 @@ namespace V2iConsole
 				Preferences preferences = new Preferences( groups, options, window );
 
 				XmlSerializer  xmlSerializer = new XmlSerializer( typeof( Preferences ) );
-				xmlSerializer.Serialize( new IsolatedStorageFileStream(	CreatePreferencesFileName("Preferences"), FileMode.Create, preferencesStore ), preferences	);
+				using (Stream preferencesStream = new IsolatedStorageFileStream(	CreatePreferencesFileName("Preferences"), FileMode.Create, preferencesStore ))
+					xmlSerializer.Serialize( preferencesStream, preferences	);
 			}
 			catch (Exception e)
 			{
