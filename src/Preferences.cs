@@ -135,6 +135,27 @@ namespace V2iConsole
 
 		#endregion
 
+		#region Constructors
+
+		public Window() {}
+
+		public Window(
+			System.Drawing.Size size,
+			System.Windows.Forms.FormWindowState state,
+			int taskPaneWidth,
+			int treePaneWidth,
+			System.Drawing.Point location
+			)
+		{
+			m_pSize = size;
+			m_State = state;
+			m_nTaskPaneWidth = taskPaneWidth;
+			m_nTreePaneWidth = treePaneWidth;
+			m_Point = location;
+		}
+
+		#endregion
+
 		#region Public properties
 
 		public System.Drawing.Size Size
