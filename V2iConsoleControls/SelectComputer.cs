@@ -36,16 +36,16 @@ namespace V2iConsoleControls
 			m_buttonOK = new Button();
 			m_buttonOK.Text = "OK";
 			m_buttonOK.DialogResult = DialogResult.OK;
-			m_buttonOK.SetBounds(192, 65, 75, 23);
+			m_buttonOK.SetBounds(192, 115, 75, 23);
 			m_buttonOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 
 			m_buttonCancel = new Button();
 			m_buttonCancel.Text = "Cancel";
 			m_buttonCancel.DialogResult = DialogResult.Cancel;
-			m_buttonCancel.SetBounds(273, 65, 75, 23);
+			m_buttonCancel.SetBounds(273, 115, 75, 23);
 			m_buttonCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 
-			ClientSize = new Size(360, 100);
+			ClientSize = new Size(360, 150);
 			Controls.AddRange(new Control[] { m_labelComputers, m_textComputers, m_buttonOK, m_buttonCancel });
 			AcceptButton = m_buttonOK;
 			CancelButton = m_buttonCancel;
