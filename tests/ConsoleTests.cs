@@ -44,15 +44,6 @@ namespace V2iConsole.Tests
 			}
 		}
 
-		private static Form[] SplashForms()
-		{
-			ArrayList a = new ArrayList();
-			foreach (Form f in Application.OpenForms)
-				if (f is SplashForm)
-					a.Add(f);
-			return (Form[])a.ToArray(typeof(Form));
-		}
-
 		[Fact]
 		public void SelectingANodeShowsItsViewStatusAndMenus()
 		{
@@ -384,6 +375,15 @@ namespace V2iConsole.Tests
 				ConsoleDriver.Type(sNames, "OK")(f);
 			});
 			console.Click(console.ConsoleMenu, "Add &Computer...");
+		}
+
+		private static Form[] SplashForms()
+		{
+			ArrayList a = new ArrayList();
+			foreach (Form f in Application.OpenForms)
+				if (f is SplashForm)
+					a.Add(f);
+			return (Form[])a.ToArray(typeof(Form));
 		}
 
 		private static string[] HostNames(ConsoleView view)
