@@ -38,7 +38,6 @@ namespace DevExpress.Utils
 	{
 		#region Member variables
 
-		private string m_sName;
 		private Font m_Font;
 		private Color m_BackColor;
 		private Color m_ForeColor;
@@ -51,7 +50,6 @@ namespace DevExpress.Utils
 			bool bFlag1, bool bFlag2, bool bFlag3, HorzAlignment hAlignment, VertAlignment vAlignment,
 			Image image, Color backColor, Color foreColor, Color backColor2, LinearGradientMode gradientMode)
 		{
-			m_sName = name;
 			m_Font = font;
 			m_BackColor = backColor;
 			m_ForeColor = foreColor;
@@ -82,7 +80,6 @@ namespace DevExpress.Utils
 
 		#region Public properties
 
-		public string Name { get { return m_sName; } }
 		public Font Font { get { return m_Font; } }
 		public Color BackColor { get { return m_BackColor; } }
 		public Color ForeColor { get { return m_ForeColor; } }
