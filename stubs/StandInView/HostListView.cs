@@ -2,6 +2,7 @@
 // view serves as both the computer view and the group view: it lists its hosts and their
 // connection states, and its tasks connect them by resolving their names through DNS.
 using System;
+using System.Collections;
 using System.IO;
 using System.Net;
 using System.Windows.Forms;
@@ -40,6 +41,7 @@ namespace StandInView
 		private TextBox m_textNote;
 		private TaskItem m_taskConnect;
 		private TaskItem m_taskDisconnect;
+		private TaskItem m_taskRemoveUnreachable;
 		private TaskGroup[] m_aTaskGroups;
 		private MenuItem m_menuShowState;
 		private MenuItem m_menuClearNote;
@@ -64,7 +66,8 @@ namespace StandInView
 
 			m_taskConnect = new TaskItem("Connect", "Resolve each computer's name", new EventHandler(OnConnect));
 			m_taskDisconnect = new TaskItem("Disconnect", "Disconnect every computer", new EventHandler(OnDisconnect));
-			m_aTaskGroups = new TaskGroup[] { new TaskGroup("Connection", "Connect the computers of this view", new TaskItem[] { m_taskConnect, m_taskDisconnect }) };
+			m_taskRemoveUnreachable = new TaskItem("Remove Unreachable", "Remove every computer that could not be connected", new EventHandler(OnRemoveUnreachable));
+			m_aTaskGroups = new TaskGroup[] { new TaskGroup("Connection", "Connect the computers of this view", new TaskItem[] { m_taskConnect, m_taskDisconnect, m_taskRemoveUnreachable }) };
 
 			m_menuShowState = new MenuItem("Show Connection &State", new EventHandler(OnShowState));
 			m_menuShowState.Checked = true;
@@ -137,11 +140,13 @@ namespace StandInView
 			m_listHosts.Items.Clear();
 			bool bCanConnect = false;
 			bool bCanDisconnect = false;
+			bool bCanRemove = false;
 			foreach (Host host in Hosts)
 			{
 				m_listHosts.Items.Add(m_menuShowState.Checked ? host.Name + " (" + host.ConnectionStatus + ")" : host.Name);
 				bCanConnect |= host.ConnectionStatus != Host.eConnectionStatus.connected && host.ConnectionStatus != Host.eConnectionStatus.connecting;
 				bCanDisconnect |= host.ConnectionStatus == Host.eConnectionStatus.connected;
+				bCanRemove |= host.ConnectionStatus == Host.eConnectionStatus.connectionFailed;
 			}
 			if (m_taskConnect.Enabled != bCanConnect)
 			{
@@ -150,6 +155,10 @@ namespace StandInView
 			if (m_taskDisconnect.Enabled != bCanDisconnect)
 			{
 				m_taskDisconnect.Enabled = bCanDisconnect;
+			}
+			if (m_taskRemoveUnreachable.Enabled != bCanRemove)
+			{
+				m_taskRemoveUnreachable.Enabled = bCanRemove;
 			}
 		}
 
@@ -215,6 +224,26 @@ namespace StandInView
 				host.ConnectionStatus = Host.eConnectionStatus.disconnected;
 			}
 			Status = new ViewStatus("Disconnected", 0);
+		}
+
+		/// <summary>
+		/// A removed host leaves the console's tree; the view keeps only the others.
+		/// </summary>
+		private void OnRemoveUnreachable(object sender, EventArgs e)
+		{
+			ArrayList aKept = new ArrayList();
+			foreach (Host host in Hosts)
+			{
+				if (host.ConnectionStatus == Host.eConnectionStatus.connectionFailed)
+				{
+					host.ConnectionStatus = Host.eConnectionStatus.removed;
+				}
+				else
+				{
+					aKept.Add(host);
+				}
+			}
+			Hosts = (Host[])aKept.ToArray(typeof(Host));
 		}
 
 		private void OnShowState(object sender, EventArgs e)
