@@ -6,38 +6,31 @@ namespace V2iConsoleControls
 	public delegate void TaskItemPropertyChangeHandler(TaskItem item);
 
 	/// <summary>
-	/// A group of a view's tasks in the console's task pane. A change to one of its properties
-	/// raises PropertyChanged, so the pane follows.
+	/// What a task group and a task share: the properties the console's task pane shows. A change
+	/// to one of them calls Changed, so the pane follows.
 	/// </summary>
-	public class TaskGroup
+	public abstract class TaskElement
 	{
-		public event TaskGroupPropertyChangeHandler PropertyChanged;
-
 		#region Member variables
 
 		private string m_sCaption;
 		private string m_sHint;
 		private int m_nSmallImageIndex = -1;
 		private bool m_bVisible = true;
-		private bool m_bExpanded = true;
-		private TaskItem[] m_aItems;
 
 		#endregion
 
 		#region Constructors
 
-		public TaskGroup(string caption, string hint, TaskItem[] items)
+		protected TaskElement(string caption, string hint)
 		{
 			m_sCaption = caption;
 			m_sHint = hint;
-			m_aItems = items;
 		}
 
 		#endregion
 
 		#region Public properties
-
-		public TaskItem[] Items { get { return m_aItems; } }
 
 		public string Caption
 		{
@@ -63,6 +56,39 @@ namespace V2iConsoleControls
 			set { m_bVisible = value; Changed(); }
 		}
 
+		#endregion
+
+		protected abstract void Changed();
+	}
+
+	/// <summary>
+	/// A group of a view's tasks in the console's task pane. A change to one of its properties
+	/// raises PropertyChanged.
+	/// </summary>
+	public class TaskGroup : TaskElement
+	{
+		public event TaskGroupPropertyChangeHandler PropertyChanged;
+
+		#region Member variables
+
+		private bool m_bExpanded = true;
+		private TaskItem[] m_aItems;
+
+		#endregion
+
+		#region Constructors
+
+		public TaskGroup(string caption, string hint, TaskItem[] items) : base(caption, hint)
+		{
+			m_aItems = items;
+		}
+
+		#endregion
+
+		#region Public properties
+
+		public TaskItem[] Items { get { return m_aItems; } }
+
 		public bool Expanded
 		{
 			get { return m_bExpanded; }
@@ -71,7 +97,7 @@ namespace V2iConsoleControls
 
 		#endregion
 
-		private void Changed()
+		protected override void Changed()
 		{
 			if (null != PropertyChanged)
 			{
@@ -83,16 +109,12 @@ namespace V2iConsoleControls
 	/// <summary>
 	/// One task of a view. The console calls ClickHandler when the task is clicked.
 	/// </summary>
-	public class TaskItem
+	public class TaskItem : TaskElement
 	{
 		public event TaskItemPropertyChangeHandler PropertyChanged;
 
 		#region Member variables
 
-		private string m_sCaption;
-		private string m_sHint;
-		private int m_nSmallImageIndex = -1;
-		private bool m_bVisible = true;
 		private bool m_bEnabled = true;
 		private EventHandler m_ClickHandler;
 
@@ -100,10 +122,8 @@ namespace V2iConsoleControls
 
 		#region Constructors
 
-		public TaskItem(string caption, string hint, EventHandler clickHandler)
+		public TaskItem(string caption, string hint, EventHandler clickHandler) : base(caption, hint)
 		{
-			m_sCaption = caption;
-			m_sHint = hint;
 			m_ClickHandler = clickHandler;
 		}
 
@@ -113,30 +133,6 @@ namespace V2iConsoleControls
 
 		public EventHandler ClickHandler { get { return m_ClickHandler; } }
 
-		public string Caption
-		{
-			get { return m_sCaption; }
-			set { m_sCaption = value; Changed(); }
-		}
-
-		public string Hint
-		{
-			get { return m_sHint; }
-			set { m_sHint = value; Changed(); }
-		}
-
-		public int SmallImageIndex
-		{
-			get { return m_nSmallImageIndex; }
-			set { m_nSmallImageIndex = value; Changed(); }
-		}
-
-		public bool Visible
-		{
-			get { return m_bVisible; }
-			set { m_bVisible = value; Changed(); }
-		}
-
 		public bool Enabled
 		{
 			get { return m_bEnabled; }
@@ -145,7 +141,7 @@ namespace V2iConsoleControls
 
 		#endregion
 
-		private void Changed()
+		protected override void Changed()
 		{
 			if (null != PropertyChanged)
 			{
