@@ -400,30 +400,27 @@ namespace DevExpress.XtraNavBar
 		public NavBarItem Item { get { return m_Item; } }
 	}
 
-	public class NavBarGroup
+	/// <summary>
+	/// What a group and an item share: a change to what the pane shows redraws it.
+	/// </summary>
+	public abstract class NavBarElement
 	{
 		#region Member variables
 
-		private NavBarControl m_Owner;
-		private NavBarItemLinkCollection m_aItemLinks;
+		protected NavBarControl m_Owner;
 		private string m_sCaption = null;
 		private string m_sHint = null;
 		private int m_nSmallImageIndex = -1;
-		private bool m_bLinksUseSmallImage = false;
 		private bool m_bVisible = true;
-		private bool m_bExpanded = true;
 
 		#endregion
 
-		internal NavBarGroup(NavBarControl owner)
+		internal NavBarElement(NavBarControl owner)
 		{
 			m_Owner = owner;
-			m_aItemLinks = new NavBarItemLinkCollection(owner);
 		}
 
 		#region Public properties
-
-		public NavBarItemLinkCollection ItemLinks { get { return m_aItemLinks; } }
 
 		public string Caption
 		{
@@ -443,16 +440,38 @@ namespace DevExpress.XtraNavBar
 			set { m_nSmallImageIndex = value; }
 		}
 
-		public bool LinksUseSmallImage
-		{
-			get { return m_bLinksUseSmallImage; }
-			set { m_bLinksUseSmallImage = value; }
-		}
-
 		public bool Visible
 		{
 			get { return m_bVisible; }
 			set { m_bVisible = value; m_Owner.Changed(); }
+		}
+
+		#endregion
+	}
+
+	public class NavBarGroup : NavBarElement
+	{
+		#region Member variables
+
+		private NavBarItemLinkCollection m_aItemLinks;
+		private bool m_bLinksUseSmallImage = false;
+		private bool m_bExpanded = true;
+
+		#endregion
+
+		internal NavBarGroup(NavBarControl owner) : base(owner)
+		{
+			m_aItemLinks = new NavBarItemLinkCollection(owner);
+		}
+
+		#region Public properties
+
+		public NavBarItemLinkCollection ItemLinks { get { return m_aItemLinks; } }
+
+		public bool LinksUseSmallImage
+		{
+			get { return m_bLinksUseSmallImage; }
+			set { m_bLinksUseSmallImage = value; }
 		}
 
 		public bool Expanded
@@ -464,15 +483,10 @@ namespace DevExpress.XtraNavBar
 		#endregion
 	}
 
-	public class NavBarItem
+	public class NavBarItem : NavBarElement
 	{
 		#region Member variables
 
-		private NavBarControl m_Owner;
-		private string m_sCaption = null;
-		private string m_sHint = null;
-		private int m_nSmallImageIndex = -1;
-		private bool m_bVisible = true;
 		private bool m_bEnabled = true;
 		private object m_Tag = null;
 
@@ -480,36 +494,11 @@ namespace DevExpress.XtraNavBar
 
 		public event NavBarLinkEventHandler LinkClicked;
 
-		internal NavBarItem(NavBarControl owner)
+		internal NavBarItem(NavBarControl owner) : base(owner)
 		{
-			m_Owner = owner;
 		}
 
 		#region Public properties
-
-		public string Caption
-		{
-			get { return m_sCaption; }
-			set { m_sCaption = value; m_Owner.Changed(); }
-		}
-
-		public string Hint
-		{
-			get { return m_sHint; }
-			set { m_sHint = value; m_Owner.Changed(); }
-		}
-
-		public int SmallImageIndex
-		{
-			get { return m_nSmallImageIndex; }
-			set { m_nSmallImageIndex = value; }
-		}
-
-		public bool Visible
-		{
-			get { return m_bVisible; }
-			set { m_bVisible = value; m_Owner.Changed(); }
-		}
 
 		public bool Enabled
 		{
