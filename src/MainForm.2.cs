@@ -981,10 +981,17 @@ namespace V2iConsole
 				// ComputerNode. Any other node type throws, and the error box is shown.
 				foreach( ComputerGroupNode childNode in m_treeViewMain.Nodes )
 				{
-					// view config file for the root node
-					Stream rootConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName(childNode.Text), FileMode.Create, preferencesStore );
-                    childNode.SavePreferences( rootConfigStream );
-					rootConfigStream.Close();
+					// view config file for the root node; a node whose view was never shown keeps
+					// the file it has
+					if (null != childNode.View)
+					{
+						Stream rootConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName(childNode.Text), FileMode.Create, preferencesStore );
+						childNode.SavePreferences( rootConfigStream );
+						rootConfigStream.Close();
+					}
+					// A computer's file is kept in its group's folder, apart from other groups and
+					// from the group files.
+					preferencesStore.CreateDirectory(m_ViewConfig.Identification.ProductName + @"\" + childNode.Text);
 
 					Computer[] computers = new Computer[childNode.Nodes.Count];
 					uint j = 0;
@@ -992,9 +999,12 @@ namespace V2iConsole
 					foreach( ComputerNode childChildNode in childNode.Nodes )
 					{
 						// view config file for child node
-						Stream childConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName(childChildNode.Text), FileMode.Create, preferencesStore );
-						childChildNode.SavePreferences( childConfigStream );
-						childConfigStream.Close();
+						if (null != childChildNode.View)
+						{
+							Stream childConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName(childNode.Text + @"\" + childChildNode.Text), FileMode.Create, preferencesStore );
+							childChildNode.SavePreferences( childConfigStream );
+							childConfigStream.Close();
+						}
 
 						// The Selected flag compares references with SelectedNode, so at most one
 						// entry in the file is flagged.
@@ -1128,7 +1138,7 @@ namespace V2iConsole
 						{
 							// A missing or unreadable file is ignored, and the new view keeps its
 							// defaults.
-							rootConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName( consoleNode.Text ), FileMode.Open, FileAccess.Read, preferencesStore );
+							rootConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName( (null != consoleNode.Parent ? consoleNode.Parent.Text + @"\" : "") + consoleNode.Text ), FileMode.Open, FileAccess.Read, preferencesStore );
 							consoleNode.LoadPreferences( rootConfigStream );
 						}
 						catch {} //nothing to do...
@@ -1445,7 +1455,7 @@ namespace V2iConsole
 		/// root Name, both values are provided by developer and cannot be changed by users, so
 		/// the isolated file is "locked"
 		/// </summary>
-		/// <param name="sRoot">"Root Name" of a ComputerNode</param>
+		/// <param name="sRoot">"Root Name" of a node: a group's name, or "Group\Computer" for a computer</param>
 		/// <returns></returns>
 		private string CreatePreferencesFileName(string sRoot)
 		{

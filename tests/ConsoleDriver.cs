@@ -299,8 +299,8 @@ namespace V2iConsole.Tests
 			foreach (string sPattern in new string[] { ProductName + "*", ProductName + "\\*" })
 				foreach (string sFile in store.GetFileNames(sPattern))
 					store.DeleteFile(sFile.StartsWith(ProductName) ? sFile : ProductName + "\\" + sFile);
-			if (store.GetDirectoryNames(ProductName).Length > 0)
-				store.DeleteDirectory(ProductName);
+			foreach (string sDirectory in store.GetDirectoryNames(ProductName + "*"))
+				store.DeleteDirectory(sDirectory);
 			store.Close();
 		}
 	}

@@ -298,6 +298,16 @@ namespace V2iConsole.Tests
 				Assert.False(console.Get<MenuItem>("m_menuItemViewTaskPane").Checked);
 				Assert.Equal(new Size(700, 500), console.Form.Size);
 				Assert.Equal("rack 4", ConsoleDriver.Find<TextBox>(console.ShownView, null).Text);
+				console.Select("My Computers");
+			}
+			// A view that is never shown keeps what it saved before.
+			using (ConsoleDriver unshown = ConsoleDriver.Remote())
+			{
+			}
+			using (ConsoleDriver console = ConsoleDriver.Remote())
+			{
+				console.Select("Lab/alpha");
+				Assert.Equal("rack 4", ConsoleDriver.Find<TextBox>(console.ShownView, null).Text);
 			}
 		}
 
