@@ -1059,8 +1059,13 @@ namespace V2iConsole
 				if (m_ViewConfig == null)
 					throw new Exception( StringTable.GetString(Str.ERR_NO_VIEW) );
 
+				// Without its identification the config is of no use, and it is dropped so that
+				// the code that reads it sees it is not loaded.
 				if (m_ViewConfig.Identification == null)
+				{
+					m_ViewConfig = null;
 					throw new Exception( StringTable.GetString(Str.ERR_NO_VIEW) );
+				}
 
 				// set up the RTC configurations
 				if (m_ViewConfig.RuntimeConfiguration != null)
@@ -1443,9 +1448,9 @@ namespace V2iConsole
 		private void SetTitleBar()
 		{
 			// The title falls back to the product name when there is no current view or display
-			// name. The machine part falls back to the "not connected" text when nothing is
+			// name, and to the program's own when no view config is loaded. The machine part falls back to the "not connected" text when nothing is
 			// selected.
-			string viewName = (m_CurrentView != null && m_CurrentView.DisplayName != null)? m_CurrentView.DisplayName : m_ViewConfig.Identification.ProductName ;
+			string viewName = (m_CurrentView != null && m_CurrentView.DisplayName != null)? m_CurrentView.DisplayName : (null != m_ViewConfig ? m_ViewConfig.Identification.ProductName : Application.ProductName);
 			string machine = (m_treeViewMain.SelectedNode != null) ? m_treeViewMain.SelectedNode.Text : StringTable.GetString(Str.STATUS_NOT_CONNECTED);
 
 			Text = String.Format( StringTable.GetString(Str.TITLE_CONSOLE), viewName, machine );
