@@ -54,6 +54,7 @@ namespace V2iConsole
                  // The node is renamed only on OK. Cancel keeps the old text.
                  Text = form.GroupName;
              }
+             form.Dispose();
          }
 
         public override void CreateView()

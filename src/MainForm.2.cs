@@ -781,12 +781,14 @@ namespace V2iConsole
 				// refresh the view nodes
 				group.RefreshView();
 			}
+			form.Dispose();
 		}
 		private void OnAddComputerGroup(object sender, System.EventArgs e)
 		{
 			AddComputerGroupForm form = new AddComputerGroupForm( m_treeViewMain.Nodes );
 			if( DialogResult.OK == form.ShowDialog() )
 				m_treeViewMain.Nodes.Add( new ComputerGroupNode( form.GroupName, m_ViewConfig ) );
+			form.Dispose();
 		}
 
 		private void OnRemoveNode(object sender, System.EventArgs e)
