@@ -275,6 +275,7 @@ namespace V2iConsole.Tests
 			using (ConsoleDriver first = ConsoleDriver.Remote())
 			{
 				AddGroup(first, "Lab");
+				AddGroup(first, "Web/Prod");
 				AddComputers(first, "Lab", "alpha");
 				first.Select("Lab/alpha");
 				ConsoleDriver.Find<TextBox>(first.ShownView, null).Text = "rack 4";
@@ -289,7 +290,7 @@ namespace V2iConsole.Tests
 
 			using (ConsoleDriver console = ConsoleDriver.Remote())
 			{
-				Assert.Equal(new string[] { "My Computers", "Lab" }, ConsoleDriver.Texts(console.Tree.Nodes));
+				Assert.Equal(new string[] { "My Computers", "Lab", "Web/Prod" }, ConsoleDriver.Texts(console.Tree.Nodes));
 				Assert.Equal(new string[] { "alpha" }, ConsoleDriver.Texts(console.Node("Lab").Nodes));
 				Assert.Same(console.Node("Lab/alpha"), console.Tree.SelectedNode);
 				Assert.False(console.Node("My Computers").IsExpanded);
