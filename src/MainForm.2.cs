@@ -1450,8 +1450,8 @@ namespace V2iConsole
 		private void SetTitleBar()
 		{
 			// The title falls back to the product name when there is no current view or display
-			// name, and to the program's own when no view config is loaded. The machine part falls back to the "not connected" text when nothing is
-			// selected.
+			// name, and to the program's own when no view config is loaded. The machine part
+			// falls back to the "not connected" text when nothing is selected.
 			string viewName = (m_CurrentView != null && m_CurrentView.DisplayName != null)? m_CurrentView.DisplayName : (null != m_ViewConfig ? m_ViewConfig.Identification.ProductName : Application.ProductName);
 			string machine = (m_treeViewMain.SelectedNode != null) ? m_treeViewMain.SelectedNode.Text : StringTable.GetString(Str.STATUS_NOT_CONNECTED);
 
