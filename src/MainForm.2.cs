@@ -987,13 +987,13 @@ namespace V2iConsole
 					// the file it has
 					if (null != childNode.View)
 					{
-						Stream rootConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName(ToFileName(childNode.Text)), FileMode.Create, preferencesStore );
+						Stream rootConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName(NodeFileName(childNode)), FileMode.Create, preferencesStore );
 						childNode.SavePreferences( rootConfigStream );
 						rootConfigStream.Close();
 					}
 					// A computer's file is kept in its group's folder, apart from other groups and
 					// from the group files.
-					preferencesStore.CreateDirectory(m_ViewConfig.Identification.ProductName + @"\" + ToFileName(childNode.Text));
+					preferencesStore.CreateDirectory(m_ViewConfig.Identification.ProductName + @"\" + NodeFileName(childNode));
 
 					Computer[] computers = new Computer[childNode.Nodes.Count];
 					uint j = 0;
@@ -1003,7 +1003,7 @@ namespace V2iConsole
 						// view config file for child node
 						if (null != childChildNode.View)
 						{
-							Stream childConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName(ToFileName(childNode.Text) + @"\" + ToFileName(childChildNode.Text)), FileMode.Create, preferencesStore );
+							Stream childConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName(NodeFileName(childChildNode)), FileMode.Create, preferencesStore );
 							childChildNode.SavePreferences( childConfigStream );
 							childConfigStream.Close();
 						}
@@ -1145,7 +1145,7 @@ namespace V2iConsole
 						{
 							// A missing or unreadable file is ignored, and the new view keeps its
 							// defaults.
-							rootConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName( (null != consoleNode.Parent ? ToFileName(consoleNode.Parent.Text) + @"\" : "") + ToFileName(consoleNode.Text) ), FileMode.Open, FileAccess.Read, preferencesStore );
+							rootConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName( NodeFileName(consoleNode) ), FileMode.Open, FileAccess.Read, preferencesStore );
 							consoleNode.LoadPreferences( rootConfigStream );
 						}
 						catch {} //nothing to do...
@@ -1470,14 +1470,16 @@ namespace V2iConsole
 			return m_ViewConfig.Identification.ProductName+  @"\" + sRoot + ".xml";
 		}
 		/// <summary>
-		/// A node's name with each character that a file name cannot hold replaced by '_', so
-		/// that a name such as "Web/Prod" stays one file or folder name.
+		/// The "Root Name" of a node, for saving and loading alike: its name after its parent's,
+		/// as "Group\Computer", with each character that a file name cannot hold replaced by '_',
+		/// so that a name such as "Web/Prod" stays one file or folder name.
 		/// </summary>
-		private static string ToFileName(string sName)
+		private static string NodeFileName(TreeNode node)
 		{
+			string sName = node.Text;
 			foreach (char c in Path.GetInvalidFileNameChars())
 				sName = sName.Replace(c, '_');
-			return sName;
+			return (null != node.Parent ? NodeFileName(node.Parent) + @"\" : "") + sName;
 		}
 		/// <summary>
 		/// Windows Forms needs a single-threaded apartment on the UI thread.
