@@ -25,7 +25,7 @@ namespace V2iConsole
 
         public ComputerGroupNode( String sText, ViewExtensionConfig config ) : base( sText, config )
         {
-            ImageIndex = SelectedImageIndex = 1;
+            ImageIndex = SelectedImageIndex = MainForm.IMAGE_INDEX_COMPUTER_GROUP;
         }
 
         #endregion

@@ -18,7 +18,7 @@ namespace V2iConsole
 			m_Host = new Host(sText);			
 			m_Host.ConnectionChanged += new Host.HostConnectionChangedHandler(OnHostConnectionChanged);
 
-			ImageIndex = SelectedImageIndex = 2;	// disconnected
+			ImageIndex = SelectedImageIndex = MainForm.IMAGE_INDEX_COMPUTER;	// disconnected
 		}
 
 		public override void CreateView()
@@ -58,7 +58,7 @@ namespace V2iConsole
 				{
 					case Host.eConnectionStatus.disconnected:
 					{
-						ImageIndex = SelectedImageIndex = 2;	// disconnected
+						ImageIndex = SelectedImageIndex = MainForm.IMAGE_INDEX_COMPUTER;	// disconnected
 						break;
 					}
 					case Host.eConnectionStatus.connected:
@@ -69,7 +69,7 @@ namespace V2iConsole
 					// A failed connection shows the same icon as a plain disconnect.
 					case Host.eConnectionStatus.connectionFailed:
 					{
-						ImageIndex = SelectedImageIndex = 2;	// disconnected
+						ImageIndex = SelectedImageIndex = MainForm.IMAGE_INDEX_COMPUTER;	// disconnected
 						break;
 					}
 					// While connecting, the node already shows the connected icon, as do unknown
