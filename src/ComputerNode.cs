@@ -14,7 +14,6 @@ namespace V2iConsole
 
 		public ComputerNode(string sText, ViewExtensionConfig config) : base(sText, config)
 		{
-			m_Host = null;
 			m_Host = new Host(sText);			
 			m_Host.ConnectionChanged += new Host.HostConnectionChangedHandler(OnHostConnectionChanged);
 

@@ -1233,7 +1233,6 @@ namespace V2iConsole
 
 				// remove items...
 				m_menuItemTools.MenuItems.Clear();
-				m_menuItemTools.MenuItems.AddRange( new System.Windows.Forms.MenuItem[]{} );
 
 				m_menuItemView.MenuItems.Clear();
 				// The View menu is rebuilt from its two fixed items. View-specific items follow a
@@ -1241,13 +1240,11 @@ namespace V2iConsole
 				m_menuItemView.MenuItems.AddRange( new System.Windows.Forms.MenuItem[]{ m_menuItemViewTaskPane, m_menuItemViewComputerTree } );
 				
 				m_menuItemHelp.MenuItems.Clear();
-				m_menuItemTools.MenuItems.AddRange( new System.Windows.Forms.MenuItem[]{} );
 
 				if (view != null)	// to clear off menus if there is no selected view..
 				{
 					// insert view menus
-					MenuItem[] menus = null;
-					menus = view.ViewMenuItems;
+					MenuItem[] menus = view.ViewMenuItems;
 					if (menus != null)
 					{
 						// not all view has ViewMneuItems, so only adds the separater when
