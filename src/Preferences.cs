@@ -33,12 +33,12 @@ namespace V2iConsole
 		(
 			ComputerGroup[] groups,
 			Options options,
-			Window windowstate
+			Window window
 		)
 		{
 			m_aComputerGroups = groups;
 			m_Options = options;
-			m_Window = windowstate;
+			m_Window = window;
 		}
 
 		#endregion
