@@ -914,7 +914,7 @@ namespace V2iConsole
 					throw new SystemException();	// use default root node
 
 				// set up the tree with data from preferences....
-				ConsoleNode firstSelectedNode = null;
+				ConsoleNode selectedNode = null;
 				// Selection is last-wins. A later flagged computer or group overrides an earlier
 				// one, and a flagged group overrides its own flagged computers because it is
 				// checked after them. If nothing is flagged, SelectedNode ends up null.
@@ -926,17 +926,17 @@ namespace V2iConsole
 						ComputerNode node = new ComputerNode( c.Name, m_ViewConfig );
 						cgn.Nodes.Add( node );
 						if (c.Selected)
-							firstSelectedNode = node;
+							selectedNode = node;
 					}
 					if (g.Selected)
-						firstSelectedNode = cgn;
+						selectedNode = cgn;
 
 					m_treeViewMain.Nodes.Add( cgn );
 					if( g.Expanded )
 						cgn.Expand();
 
 				}
-				m_treeViewMain.SelectedNode = firstSelectedNode;
+				m_treeViewMain.SelectedNode = selectedNode;
 			}
 			catch (Exception)	// set up default root node
 			{
@@ -981,39 +981,39 @@ namespace V2iConsole
 
 				// The loops cast top-level nodes to ComputerGroupNode and their children to
 				// ComputerNode. Any other node type throws, and the error box is shown.
-				foreach( ComputerGroupNode childNode in m_treeViewMain.Nodes )
+				foreach( ComputerGroupNode groupNode in m_treeViewMain.Nodes )
 				{
 					// view config file for the root node; a node whose view was never shown keeps
 					// the file it has
-					if (null != childNode.View)
+					if (null != groupNode.View)
 					{
-						Stream rootConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName(NodeFileName(childNode)), FileMode.Create, preferencesStore );
-						childNode.SavePreferences( rootConfigStream );
+						Stream rootConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName(NodeFileName(groupNode)), FileMode.Create, preferencesStore );
+						groupNode.SavePreferences( rootConfigStream );
 						rootConfigStream.Close();
 					}
 					// A computer's file is kept in its group's folder, apart from other groups and
 					// from the group files.
-					preferencesStore.CreateDirectory(m_ViewConfig.Identification.ProductName + @"\" + NodeFileName(childNode));
+					preferencesStore.CreateDirectory(m_ViewConfig.Identification.ProductName + @"\" + NodeFileName(groupNode));
 
-					Computer[] computers = new Computer[childNode.Nodes.Count];
+					Computer[] computers = new Computer[groupNode.Nodes.Count];
 					uint j = 0;
 
-					foreach( ComputerNode childChildNode in childNode.Nodes )
+					foreach( ComputerNode computerNode in groupNode.Nodes )
 					{
 						// view config file for child node
-						if (null != childChildNode.View)
+						if (null != computerNode.View)
 						{
-							Stream childConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName(NodeFileName(childChildNode)), FileMode.Create, preferencesStore );
-							childChildNode.SavePreferences( childConfigStream );
+							Stream childConfigStream = new IsolatedStorageFileStream( CreatePreferencesFileName(NodeFileName(computerNode)), FileMode.Create, preferencesStore );
+							computerNode.SavePreferences( childConfigStream );
 							childConfigStream.Close();
 						}
 
 						// The Selected flag compares references with SelectedNode, so at most one
 						// entry in the file is flagged.
-						computers[j++] = new Computer( childChildNode.Text, childChildNode==this.m_treeViewMain.SelectedNode );
+						computers[j++] = new Computer( computerNode.Text, computerNode==this.m_treeViewMain.SelectedNode );
 					}
 					// update the parent peferences
-					groups[i++] = new ComputerGroup( childNode.Text, computers, childNode.IsExpanded,childNode==this.m_treeViewMain.SelectedNode );
+					groups[i++] = new ComputerGroup( groupNode.Text, computers, groupNode.IsExpanded,groupNode==this.m_treeViewMain.SelectedNode );
 				}
 
 				// update the Options
@@ -1268,16 +1268,16 @@ namespace V2iConsole
 					lock( m_TaskGroupTable.SyncRoot )
 					{
 						// clear out all old tasks
-						foreach (DictionaryEntry del in m_TaskGroupTable)
-							((TaskGroup) del.Key).PropertyChanged -= new TaskGroupPropertyChangeHandler( OnViewTaskGroupChanged );
+						foreach (DictionaryEntry entry in m_TaskGroupTable)
+							((TaskGroup) entry.Key).PropertyChanged -= new TaskGroupPropertyChangeHandler( OnViewTaskGroupChanged );
 						m_TaskGroupTable.Clear();
 
 						
 						lock( m_TaskItemTable.SyncRoot )
 						{
 							// clear out all old items..
-							foreach (DictionaryEntry del in m_TaskItemTable)
-								 ((TaskItem) del.Key).PropertyChanged -= new TaskItemPropertyChangeHandler( OnViewTaskItemChanged );
+							foreach (DictionaryEntry entry in m_TaskItemTable)
+								 ((TaskItem) entry.Key).PropertyChanged -= new TaskItemPropertyChangeHandler( OnViewTaskItemChanged );
 							m_TaskItemTable.Clear();
 							
 							
